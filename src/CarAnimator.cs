@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class CarAnimator : MonoBehaviour
+{
+	[SerializeField] Animator animator;
+
+	void Start()
+	{
+		LUAScript.instance.RegisterMethod("OpenWings", (float time) =>
+		{
+			if(animator == null)
+				return;
+
+			animator.Play("Open Wings");
+			AnimatorStateInfo stateInfo = animator.GetCurrentAnimatorStateInfo(0);
+			// Scales playback so the clip lasts the requested time: a 2 s clip with time 0.5 gives
+			// speed 4.
+			float speed = stateInfo.length / time;
+			animator.speed = speed;
+		});
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker component. RandomSectionGenerator destroys these on the slots it replaces.
+/// </summary>
+public class Road : MonoBehaviour {
+}
