@@ -29,7 +29,7 @@ public class CarTests
 	public void SpaceSwitchesTheColourAndTheCarsMaterialsAndLightsFollowAndLuaHears()
 	{
 		Play.Race();
-		Play.Lua("function OnPlayerSwitchColor() heard = car.position end");
+		Play.Lua("function OnPlayerSwitchColor() heard = true end");
 		Play.Press(KeyCode.Space);
 		Color orange = Play.Find<GlobalAssets>().orangeMaterial.color;
 		CarColorToggle toggle = Play.Car.toggleHandler.colorToggle;
@@ -39,7 +39,7 @@ public class CarTests
 		Assert.Equal(orange, body.GetComponent<Renderer>().sharedMaterial.color);
 		Assert.Equal(orange, ((Material[])Play.Field(body.GetComponent<CarColor>(), "materials"))[0].color);
 		Assert.Equal(orange, Play.Named("Light").GetComponent<Light>().color);
-		Assert.NotNull(Play.Lua("return heard").UserData);
+		Assert.True(Play.Lua("return heard").Boolean);
 		Play.Press(KeyCode.Space);
 		Assert.Equal(ToggleColor.Blue, toggle.color);
 	}

@@ -125,24 +125,18 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
 	public class HeaderAttribute : PropertyAttribute
 	{
-		public readonly string header;
-
-		public HeaderAttribute(string header) { this.header = header; }
+		public HeaderAttribute(string header) { }
 	}
 
 	public class RangeAttribute : PropertyAttribute
 	{
-		public readonly float min, max;
-
-		public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
+		public RangeAttribute(float min, float max) { }
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		public readonly Type requiredComponent;
-
-		public RequireComponent(Type requiredComponent) { this.requiredComponent = requiredComponent; }
+		public RequireComponent(Type requiredComponent) { }
 	}
 
 	public sealed class ExecuteInEditMode : Attribute
