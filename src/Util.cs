@@ -52,7 +52,7 @@ public static class Util
 
 	public static Vector3 Multiply(this Vector3 a, Vector3 b)
 	{
-		return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
+		return Vector3.Scale(a, b);
 	}
 
 	/// <summary>

@@ -87,6 +87,7 @@ namespace UnityEngine
 			List<RaycastHit> hits = new List<RaycastHit>();
 			foreach(Collider collider in Engine.Find<Collider>())
 			{
+				Vector3 min = collider.min, max = collider.max;
 				float near = 0, far = maxDistance;
 				int face = -1;
 				for(int axis = 0; axis < 3 && near <= far; axis++)
@@ -94,11 +95,11 @@ namespace UnityEngine
 					float origin = ray.origin[axis], direction = ray.direction[axis];
 					if(direction == 0)
 					{
-						if(origin < collider.min[axis] || origin > collider.max[axis])
+						if(origin < min[axis] || origin > max[axis])
 							far = -1;
 						continue;
 					}
-					float t1 = (collider.min[axis] - origin) / direction, t2 = (collider.max[axis] - origin) / direction;
+					float t1 = (min[axis] - origin) / direction, t2 = (max[axis] - origin) / direction;
 					if(Math.Min(t1, t2) > near)
 					{
 						near = Math.Min(t1, t2);
@@ -127,6 +128,7 @@ namespace UnityEngine
 			}
 
 			List<Collider> colliders = Engine.Find<Collider>();
+			Vector3[] mins = colliders.Select(c => c.min).ToArray(), maxs = colliders.Select(c => c.max).ToArray();
 			HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 			for(int i = 0; i < colliders.Count; i++)
 			{
@@ -134,7 +136,7 @@ namespace UnityEngine
 				{
 					Collider a = colliders[i], b = colliders[j];
 					Rigidbody bodyA = Body(a), bodyB = Body(b);
-					if((bodyA is null && bodyB is null) || bodyA == bodyB || !Overlap(a, b))
+					if((bodyA is null && bodyB is null) || bodyA == bodyB || !Overlap(mins[i], maxs[i], mins[j], maxs[j]))
 						continue;
 					touching.Add((a, b));
 					if(contacts.Contains((a, b)))
@@ -165,11 +167,11 @@ namespace UnityEngine
 			return null;
 		}
 
-		static bool Overlap(Collider a, Collider b)
+		static bool Overlap(Vector3 aMin, Vector3 aMax, Vector3 bMin, Vector3 bMax)
 		{
 			for(int axis = 0; axis < 3; axis++)
 			{
-				if(a.min[axis] > b.max[axis] || b.min[axis] > a.max[axis])
+				if(aMin[axis] > bMax[axis] || bMin[axis] > aMax[axis])
 					return false;
 			}
 			return true;
