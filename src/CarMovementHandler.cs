@@ -194,8 +194,8 @@ public class CarMovementHandler : RuntimeConfigurable
 	void UpdateSpeedBoost()
 	{
 		// Decays the boost toward 1 each frame: with boost 2, loss 0.2 and deltaTime 0.1 it
-		// becomes 1 + 1 × (1 - 0.8 × 0.1) = 1.92.
-		speedBoost = (speedBoost - 1) * (1f - (1f - speedBoostLossPerSecond) * Time.deltaTime) + 1;
+		// becomes 1 + 1 × (1 - 0.2 × 0.1) = 1.98.
+		speedBoost = (speedBoost - 1) * (1f - speedBoostLossPerSecond * Time.deltaTime) + 1;
 	}
 
 	/// <summary>
@@ -310,8 +310,8 @@ public class CarMovementHandler : RuntimeConfigurable
 				.eulerAngles.z;
 
 			Vector3 xEuler = Quaternion.LookRotation(controller.transform.TransformDirection(Vector3.right), hit.normal).eulerAngles;
-			if(xEuler.x > 180) xEuler.x -= 360;
-			xEuler.x = Mathf.Max(pitchBounds.x, Mathf.Min(pitchBounds.y, xEuler.x));
+			if(xEuler.z > 180) xEuler.z -= 360;
+			xEuler.z = Mathf.Max(pitchBounds.x, Mathf.Min(pitchBounds.y, xEuler.z));
 
 			euler.x = xEuler.z;
 			break;

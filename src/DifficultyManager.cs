@@ -55,7 +55,7 @@ public class DifficultyManager : MonoBehaviour
 
 		_difficulty = difficulty;
 
-		RandomSection[] randomSections = Resources.LoadAll<RandomSection>("Sections/");
+		RandomSection[] randomSections = Resources.LoadAll<RandomSection>(randomSectionsDirectory);
 		foreach(RandomSection section in randomSections)
 		{
 			DifficultySelector selector = section.GetComponent<DifficultySelector>();

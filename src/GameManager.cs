@@ -23,7 +23,7 @@ public class GameManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        Shader.SetGlobalFloat("_InEditMode", 0);
+        Shader.SetGlobalFloat("_InEditMode", Application.isPlaying ? 0 : 1);
 
         if (Input.GetKeyDown(KeyCode.R))
         {

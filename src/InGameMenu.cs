@@ -62,10 +62,10 @@ public class InGameMenu : MonoBehaviour
 
     void Update ()
     {
-        if(Input.GetKeyDown(KeyCode.Escape))
+        if(!_over && Input.GetKeyDown(KeyCode.Escape))
         {
-            // Escape flips between paused and running. The background, menu and return sprites
-            // follow the new time scale.
+            // Escape flips between paused and running until the race is over. The background, menu
+            // and return sprites follow the new time scale.
             Time.timeScale = Time.timeScale == 0 ? 1 : 0;
             _backgroundImage.sprite = Time.timeScale == 0 ? _black : _white;
             _menu.sprite = Time.timeScale == 0 ? _sprite : _white;

@@ -35,8 +35,9 @@ public class Randomizer : MonoBehaviour
 
     void handleAllButOne()
     {
-        // Keeps child floor(childCount * value). With 4 children, 0.6 keeps child 2.
-        Transform preserved = transform.GetChild((int) (transform.childCount * Random.value));
+        // Keeps child floor(childCount * value), the last when value is 1. With 4 children, 0.6 keeps
+        // child 2.
+        Transform preserved = transform.GetChild(Mathf.Min((int) (transform.childCount * Random.value), transform.childCount - 1));
         foreach (Transform t in transform)
         {
             if (t == preserved)

@@ -33,6 +33,7 @@ public class RuntimeConfigurable : MonoBehaviour
 
     void SaveFile(string json)
     {
+        Directory.CreateDirectory(Path.GetDirectoryName(path));
         File.WriteAllText(path, json);
     }
 

@@ -8,6 +8,8 @@ public class SubPrefab : MonoBehaviour
     private void Start()
     {
         GameObject obj = Instantiate(prefab);
+        // In the editor the copy is only shown: saved with the scene, it would be built twice.
+        if(!Application.isPlaying) obj.hideFlags = HideFlags.DontSaveInEditor;
         obj.transform.SetParent(transform);
         // SetParent keeps the world pose, so this adds the parent's world position onto the
         // prefab's own offset.

@@ -11,8 +11,9 @@ public class CarTests
 		CarMovementHandler handler = Play.Car.movementHandler;
 		Transform car = handler.controller.transform;
 		Play.Field(handler, "speedBoost", 3f);
-		Play.Axis("Vertical", 1, 30);
-		Assert.InRange((float)Play.Field(handler, "speedBoost"), 1.01f, 2.7f);
+		Play.Axis("Vertical", 1, 10);
+		Assert.Equal(1 + 2 * System.MathF.Pow(1 - 0.2f / 60, 10), (float)Play.Field(handler, "speedBoost"), 3);
+		Play.Frames(20);
 		Assert.True(car.position.z > 5);
 		Assert.InRange(car.position.y, 0.95f, 1.05f);
 		Play.Axis("Horizontal", 1, 10);
@@ -96,11 +97,15 @@ public class CarTests
 		Play.Load("Game");
 		Play.Frames(1);
 		Assert.Equal(30f, Play.Field(Play.Car.movementHandler, "verticalSpeed"));
-		string file = Path.Combine(Application.dataPath, "../Configs/Test.json");
-		File.Delete(file);
+		// A first run: the folder beside the data folder holds no Configs yet.
+		string data = Application.dataPath;
+		string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+		string file = Path.Combine(folder, "Configs/Test.json");
+		Directory.CreateDirectory(Path.Combine(folder, "Data"));
 		try
 		{
 			Play.Load("Game");
+			Application.dataPath = Path.Combine(folder, "Data");
 			CarMovementHandler handler = Play.Car.movementHandler;
 			Play.Field(handler, "configurationFile", "Test.json");
 			Play.Field(handler, "verticalSpeed", 12f);
@@ -110,7 +115,9 @@ public class CarTests
 			Play.Frames(1);
 			Assert.True(File.Exists(file));
 
+			Application.dataPath = data;
 			Play.Load("Game");
+			Application.dataPath = Path.Combine(folder, "Data");
 			handler = Play.Car.movementHandler;
 			Play.Field(handler, "configurationFile", "Test.json");
 			Play.Frames(1);
@@ -121,7 +128,8 @@ public class CarTests
 		}
 		finally
 		{
-			File.Delete(file);
+			Application.dataPath = data;
+			Directory.Delete(folder, true);
 		}
 	}
 }

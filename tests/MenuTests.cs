@@ -54,6 +54,9 @@ public class MenuTests
 		Assert.Equal(0, Time.timeScale);
 		Assert.Equal("Success", menu.sprite.name);
 		Assert.Equal("Gates passed: 3", Play.Named("Stats").GetComponent<Text>().text);
+		Play.Press(KeyCode.Escape);
+		Assert.Equal(0, Time.timeScale);
+		Assert.Equal("Success", menu.sprite.name);
 		Play.Press(KeyCode.Return);
 		Assert.Equal("Menu", Engine.sceneName);
 		Assert.Equal(1, Time.timeScale);

@@ -22,6 +22,7 @@ public class TrackTests
 		Play.Load("Menu");
 		DifficultyManager preset = new GameObject("Preset").AddComponent<DifficultyManager>();
 		Play.Field(preset, "_difficulty", Difficulty.HARD);
+		Play.Field(preset, "randomSectionsDirectory", "Sections/");
 		Play.Frames(1);
 		preset.GetRandomSection(2, out GameObject prefab, out int size);
 		Assert.Equal(Difficulty.HARD, preset.difficulty);

@@ -95,8 +95,16 @@ namespace UnityEngine
 		public float speed = 1;
 		public Dictionary<string, float> stateLengths = new Dictionary<string, float>();
 		public string state { get; private set; }
+		string next;
 
-		public void Play(string stateName) { state = stateName; }
+		// As in Unity, a played state starts at the animator's next update, once a frame or when asked.
+		public void Play(string stateName) { next = stateName; }
+
+		public void Update(float deltaTime)
+		{
+			state = next ?? state;
+			next = null;
+		}
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer)
 		{

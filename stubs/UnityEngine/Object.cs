@@ -8,11 +8,19 @@ using System.Reflection;
 #pragma warning disable 660, 661
 namespace UnityEngine
 {
+	// Read by the editor's saving, which the stand-in has not.
+	public enum HideFlags
+	{
+		None,
+		DontSaveInEditor
+	}
+
 	public class Object
 	{
 		internal bool destroyed;
 
 		public virtual string name { get; set; }
+		public HideFlags hideFlags;
 
 		public override string ToString()
 		{
