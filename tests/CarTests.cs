@@ -101,11 +101,12 @@ public class CarTests
 		string data = Application.dataPath;
 		string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 		string file = Path.Combine(folder, "Configs/Test.json");
-		Directory.CreateDirectory(Path.Combine(folder, "Data"));
+		string firstRun = Path.Combine(folder, "Data");
+		Directory.CreateDirectory(firstRun);
 		try
 		{
 			Play.Load("Game");
-			Application.dataPath = Path.Combine(folder, "Data");
+			Application.dataPath = firstRun;
 			CarMovementHandler handler = Play.Car.movementHandler;
 			Play.Field(handler, "configurationFile", "Test.json");
 			Play.Field(handler, "verticalSpeed", 12f);
@@ -117,7 +118,7 @@ public class CarTests
 
 			Application.dataPath = data;
 			Play.Load("Game");
-			Application.dataPath = Path.Combine(folder, "Data");
+			Application.dataPath = firstRun;
 			handler = Play.Car.movementHandler;
 			Play.Field(handler, "configurationFile", "Test.json");
 			Play.Frames(1);
