@@ -36,10 +36,8 @@ public class Car : MonoBehaviour
 
 	void Start()
 	{
-		LUAScript luaScript = LUAScript.instance;
-
 		// Lua reaches the car only through this wrapper, registered under the name car.
-		luaScript.RegisterObject("car", new LUACar(this));
+		LUAScript.instance.RegisterObject("car", new LUACar(this));
 
 	}
 }

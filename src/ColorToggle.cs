@@ -57,8 +57,7 @@ public class ColorToggle : MonoBehaviour
             Car car = FindObjectOfType<Car>();
             if(car != null)
             {
-                ColorToggle t = car.toggleHandler.colorToggle;
-                return t.color == color;
+                return car.toggleHandler.colorToggle.color == color;
             }
 
             return false;
@@ -77,9 +76,8 @@ public class ColorToggle : MonoBehaviour
         Car c = collider.gameObject.FindComponent<Car>(RedUtil.FindMode.PARENTS_AND_SELF);
         if (c != null)
         {
-            ColorToggle t = c.toggleHandler.colorToggle;
             if (OnTrigger != null)
-                OnTrigger(c, t.color == color);
+                OnTrigger(c, c.toggleHandler.colorToggle.color == color);
         }
     }
 

@@ -15,8 +15,7 @@ public class GameManager : MonoBehaviour
     {
         get
         {
-            GameManager game = FindObjectOfType<GameManager>();
-            return game;
+            return FindObjectOfType<GameManager>();
         }
     }
 

@@ -46,8 +46,7 @@ public class GateToggle : MonoBehaviour
     {
         if (collider == null)
             return;
-        var value = colorToggle.color == color;
-        LUAScript.instance.Call("OnGateUpdate", this, value);
+        LUAScript.instance.Call("OnGateUpdate", this, colorToggle.color == color);
     }
 
     public void ToggleHitbox(bool value)

@@ -24,10 +24,7 @@ public class RuntimeConfigurable : MonoBehaviour
 
     string path {
         get {
-            string path = Application.dataPath;
-            path += "/../Configs";
-            path = path + "/" + configurationFile;
-            return path;
+            return Application.dataPath + "/../Configs/" + configurationFile;
         }
     }
 
@@ -50,8 +47,7 @@ public class RuntimeConfigurable : MonoBehaviour
                 value = (m as FieldInfo).GetValue(this);
             } else if (m is PropertyInfo)
             {
-                var p = m as PropertyInfo;
-                value = p.GetValue(this, null);
+                value = (m as PropertyInfo).GetValue(this, null);
             }
 
             // Null members are left out of the file, so a later load leaves them untouched.
@@ -73,8 +69,7 @@ public class RuntimeConfigurable : MonoBehaviour
             return null;
         }
 
-        string fileContents = File.ReadAllText(path);
-        return fileContents;
+        return File.ReadAllText(path);
     }
 
 
@@ -100,8 +95,7 @@ public class RuntimeConfigurable : MonoBehaviour
                 (m as FieldInfo).SetValue(this, value.value);
             } else if(m is PropertyInfo)
             {
-                var p = m as PropertyInfo;
-                p.SetValue(this, value.value, null);
+                (m as PropertyInfo).SetValue(this, value.value, null);
             }
         }
         return true;
