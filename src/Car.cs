@@ -31,7 +31,7 @@ public class Car : MonoBehaviour
 	{
 		// Publishes the car's position and orientation as global shader values each frame.
 		Shader.SetGlobalVector("_PlayerPos", body.position);
-		Shader.SetGlobalVector("_PlayerNormal", rotate90 * body.rotation * new Vector3(1, 1, 1));
+		Shader.SetGlobalVector("_PlayerNormal", rotate90 * body.rotation * Vector3.one);
 	}
 
 	void Start()

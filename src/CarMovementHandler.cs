@@ -254,12 +254,12 @@ public class CarMovementHandler : RuntimeConfigurable
 			right = (horizontal >= 0) ? horizontal : 0;
 
 			verticalMove *= vertical * verticalSpeed;
-			rotationChange += right * new Vector3(0, 1, 0) * steerSpeed;
-			rotationChange += left * new Vector3(0, -1, 0) * steerSpeed;
+			rotationChange += right * Vector3.up * steerSpeed;
+			rotationChange += left * Vector3.down * steerSpeed;
 
 			// Turns around the pivot instead of the rigidbody centre, shifting the car as it
 			// steers.
-			controller.transform.RotateAround(pivot.transform.position, new Vector3(0, 1, 0), rotationChange.y * Time.deltaTime);
+			controller.transform.RotateAround(pivot.transform.position, Vector3.up, rotationChange.y * Time.deltaTime);
 		}
 		else
 		{

@@ -7,8 +7,8 @@ public class CarToggleHandler : MonoBehaviour
 	
 	void Toggle()
 	{
-		// Blue becomes the value 1 and any other colour the value 0.
-		colorToggle.color = (ToggleColor)(colorToggle.color == ToggleColor.Blue ? 1 : 0);
+		// Blue becomes Orange and any other colour Blue.
+		colorToggle.color = colorToggle.color == ToggleColor.Blue ? ToggleColor.Orange : ToggleColor.Blue;
 		// Lua is told only after the colour has changed.
 		LUAScript.instance.Call("OnPlayerSwitchColor");
 	}

@@ -1,5 +1,5 @@
 /// <summary>
-/// Blue is 0 and Orange 1, as CarToggleHandler's switch counts on.
+/// Blue is 0 and Orange 1, the values scenes store.
 /// </summary>
 public enum ToggleColor
 {
