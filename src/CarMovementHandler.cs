@@ -293,14 +293,14 @@ public class CarMovementHandler : RuntimeConfigurable
 		float rayHeight = 1.5f * hoverHeight;
 
 		// Triggers and colliders without a Road component are ignored.
-		System.Func<RaycastHit, bool> check = (hit) => hit.collider.isTrigger || hit.collider.gameObject.GetComponent<Road>() == null;
+		System.Func<RaycastHit, bool> isIgnored = (hit) => hit.collider.isTrigger || hit.collider.gameObject.GetComponent<Road>() == null;
 
 		Vector3 position = controller.transform.position;
 		Vector3 euler = controller.transform.rotation.eulerAngles;
 
 		foreach(RaycastHit hit in Physics.RaycastAll(ray, rayHeight))
 		{
-			if(check(hit))
+			if(isIgnored(hit))
 				continue;
 
 			position.y = Mathf.Max(hit.point.y + hit.normal.y * hoverHeight, position.y);

@@ -74,7 +74,7 @@ public class RandomSectionGenerator : MonoBehaviour {
 		int index = transform.GetSiblingIndex();
 
 		List<RandomSectionGenerator> sections = new List<RandomSectionGenerator>();
-		Func<Transform, bool> func = t =>
+		Func<Transform, bool> addGenerator = t =>
 		{
 			RandomSectionGenerator g = t.gameObject.FindComponent<RandomSectionGenerator>(RedUtil.FindMode.CHILDREN_AND_SELF);
 			if (g == null)
@@ -87,13 +87,13 @@ public class RandomSectionGenerator : MonoBehaviour {
 		// it. Siblings G,X,G,this,G,X give three slots.
 		for (int i = 0; i < index; i++)
 		{
-			if(!func(transform.parent.GetChild(i)))
+			if(!addGenerator(transform.parent.GetChild(i)))
 				sections.Clear();
 		}
 		sections.Add(this);
 		for (int i = index + 1; i < transform.parent.childCount; i++)
 		{
-			if (!func(transform.parent.GetChild(i)))
+			if (!addGenerator(transform.parent.GetChild(i)))
 				break;
 		}
 		return sections;
