@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// The movement handlerof the car.
+/// The movement handler of the car.
 /// </summary>
 public class CarMovementHandler : RuntimeConfigurable
 {
