@@ -7,8 +7,7 @@ public class CarToggleHandler : MonoBehaviour
 	
 	void Toggle()
 	{
-		// Blue becomes Orange and any other colour Blue.
-		colorToggle.color = colorToggle.color == ToggleColor.Blue ? ToggleColor.Orange : ToggleColor.Blue;
+		colorToggle.color = colorToggle.color.Opposite();
 		// Lua is told only after the colour has changed.
 		LUAScript.instance.Call("OnPlayerSwitchColor");
 	}
